@@ -115,8 +115,7 @@ public class KeyItem
         foreach (var o in cob.Items)
         {
             KeyItem ki = o as KeyItem;
-            // == on object compares references, so two separately boxed 5s do not match.
-            if (ki != null && ki.Value == value) return nRet;
+            if (ki != null && Equals(ki.Value, value)) return nRet;
             nRet++;
         }
         return -1;

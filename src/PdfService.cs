@@ -81,7 +81,7 @@ public class PdfService
                 // buffer is read.
                 document.Close();
             }
-            return stream.GetBuffer();
+            return stream.ToArray();
         }
     }
 

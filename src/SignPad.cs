@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
-using DBMapper;
 
 /// <summary>
 /// Draws a signature with the mouse into a bitmap shown in the PictureBox. Save turns it into a
