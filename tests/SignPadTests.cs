@@ -9,7 +9,7 @@ public class SignPadTests
     class Pad : PictureBox
     {
         public void Down(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
-        public void Move(int x, int y, MouseButtons held) { OnMouseMove(new MouseEventArgs(held, 0, x, y, 0)); }
+        public void Drag(int x, int y, MouseButtons held) { OnMouseMove(new MouseEventArgs(held, 0, x, y, 0)); }
         public void Up(int x, int y) { OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
     }
 
@@ -25,7 +25,7 @@ public class SignPadTests
         {
             var pad = new SignPad(pic);
             pic.Down(20, 75);
-            pic.Move(380, 75, MouseButtons.Left);
+            pic.Drag(380, 75, MouseButtons.Left);
             pic.Up(380, 75);
             Assert.True(Dark(pic.Image, 200, 76));
 
@@ -47,7 +47,7 @@ public class SignPadTests
             var pad = new SignPad(pic);
             pic.Down(20, 20);
             pic.Up(20, 20);
-            pic.Move(380, 140, MouseButtons.None);
+            pic.Drag(380, 140, MouseButtons.None);
             Assert.True(Dark(pic.Image, 22, 22));
             Assert.False(Dark(pic.Image, 200, 80));
 
