@@ -130,8 +130,8 @@ public class DTime
 
     public static string[] WeekDayNames3 = { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" };
     /// <summary>
-    /// Parses "h:mm AM/PM": "2:30 PM" gives 14:30. The 12 PM hour is kept as 12. Text with no colon
-    /// or no AM/PM gives TimeSpan.Zero, and a non-numeric hour throws.
+    /// Parses "h:mm AM/PM": "2:30 PM" gives 14:30. The 12 PM hour is kept as 12 and 12 AM becomes
+    /// 0. Text with no colon or no AM/PM gives TimeSpan.Zero, and a non-numeric hour throws.
     /// </summary>
     public static TimeSpan PM_AMTimeFrom(string s)
     {
@@ -146,6 +146,7 @@ public class DTime
             if (idx1 > idx)
             {
                 if (h != 12 && ampm == "PM") h += 12;
+                if (h == 12 && ampm == "AM") h = 0;
                 h %= 24;
                 // Minutes are the text between the colon and the suffix, trimmed: "2:05 PM" gives
                 // 5.

@@ -92,12 +92,14 @@ public class PdfService
     }
     public static void SaveMetafile(string path, Metafile image, ImageFormat f = null)
     {
-        // A null format means the metafile's own format is used.
+        // A null format means the metafile's own format is asked for. GDI+ has no encoder for
+        // WMF or EMF, so PNG is written then, as Image.Save does.
         var format = f ?? image.RawFormat;
         
         using (var image1 = Metafile2Bitmap(image))
         {
-            var format1 = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid);
+            var format1 = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid)
+                ?? ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Png.Guid);
             image1.Save(path, format1, null);
         }
     }
@@ -132,10 +134,10 @@ public class PdfService
         dlg.Filter = "PDF files | *.pdf";
         if (!String.IsNullOrEmpty(title))
         { 
-            // The timestamp uses dashes rather than slashes or colons. Other invalid path
-            // characters in the title become spaces.
+            // The timestamp uses dashes rather than slashes or colons. Other invalid
+            // file-name characters in the title become spaces.
             string name = title + DateTime.Now.ToString("-MM-dd-yyyy HH-mm-ss");
-            System.IO.Path.GetInvalidPathChars().ToList().ForEach(x => name = name.Replace(x, ' '));
+            System.IO.Path.GetInvalidFileNameChars().ToList().ForEach(x => name = name.Replace(x, ' '));
             dlg.FileName = name;
         }
 
@@ -148,5 +150,6 @@ public class PdfService
             if (openFile)
                 Process.Start(dlg.FileName);
         }
+        dlg.Dispose();
     }
 }

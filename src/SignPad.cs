@@ -21,14 +21,14 @@ public class SignPad
         Clear();
     }
     /// <summary>
-    /// Reverse of Save. A string that is not valid base64 throws FormatException.
+    /// Reverse of Save. A string that is not valid base64 throws FormatException. The stream is
+    /// left open, as the image reads from it for as long as it is used.
     /// </summary>
     public static Image Load(string s)
     {
         var arr = Convert.FromBase64String(s);
         MemoryStream ms = new MemoryStream(arr);
         Image ret = Image.FromStream(ms);
-        ms.Close();
         return ret;
     }
     /// <summary>
@@ -46,9 +46,10 @@ public class SignPad
 
         MemoryStream ms = new MemoryStream();
         th.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-        String sThreadImageBase64 = System.Convert.ToBase64String(ms.GetBuffer());
+        String sThreadImageBase64 = System.Convert.ToBase64String(ms.ToArray());
         var len = sThreadImageBase64.Length;
         ms.Close();
+        th.Dispose();
 
         return sThreadImageBase64;
     }
@@ -60,12 +61,16 @@ public class SignPad
     public void Clear()
     {
         // Recreated at the current pad size, so a Clear after a resize picks up the new size. It
-        // is filled white because JPEG has no alpha.
+        // is filled white because JPEG has no alpha. The previous bitmap and its Graphics are
+        // released.
+        Bitmap previous = img;
+        if (gr_ != null) gr_.Dispose();
         img = new Bitmap(pic_.Width, pic_.Height);
         gr_ = Graphics.FromImage(img);
         gr_.Clear(Color.White);
         gr_.Save();
         pic_.Image = img;
+        if (previous != null) previous.Dispose();
         draw = false;
         old = Point.Empty;
 
@@ -81,7 +86,7 @@ public class SignPad
     {
         draw = true;
         gr_.FillRectangle(Brushes.Black, new Rectangle(e.X, e.Y, 5, 5));
-        gr_.Save();
+        gr_.Flush();
         // Reassigning the image makes the PictureBox redraw the changed bitmap.
         pic_.Image = img;
         // The next move draws its segment from this point.
@@ -96,7 +101,8 @@ public class SignPad
         {
             Pen p = new Pen(Brushes.Black, 5);
             gr_.DrawLine(p, e.Location, old);
-            gr_.Save();
+            p.Dispose();
+            gr_.Flush();
             pic_.Image = img;
             old = e.Location;
         }

@@ -100,6 +100,9 @@ public class PdfServiceTests
             Assert.Equal(ImageFormat.Png, saved.RawFormat);
             Assert.Equal(new Size(1000, 500), saved.Size);
         }
+        PdfService.SaveMetafile(path, Wmf());
+        using (var saved = Image.FromFile(path))
+            Assert.Equal(ImageFormat.Png, saved.RawFormat);
     }
 
     [Fact]

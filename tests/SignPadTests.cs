@@ -25,6 +25,7 @@ public class SignPadTests
         {
             var pad = new SignPad(pic);
             pic.Down(20, 75);
+            for (int i = 0; i < 600; i++) pic.Drag(20 + i % 10, 75, MouseButtons.Left);
             pic.Drag(380, 75, MouseButtons.Left);
             pic.Up(380, 75);
             Assert.True(Dark(pic.Image, 200, 76));
