@@ -28,8 +28,7 @@ public class SignPad
     {
         var arr = Convert.FromBase64String(s);
         MemoryStream ms = new MemoryStream(arr);
-        Image ret = Image.FromStream(ms);
-        return ret;
+        return Image.FromStream(ms);
     }
     /// <summary>
     /// Passed only because GetThumbnailImage requires an abort delegate.
@@ -46,12 +45,11 @@ public class SignPad
 
         MemoryStream ms = new MemoryStream();
         th.Save(ms, System.Drawing.Imaging.ImageFormat.Jpeg);
-        String sThreadImageBase64 = System.Convert.ToBase64String(ms.ToArray());
-        var len = sThreadImageBase64.Length;
+        String sImageBase64 = System.Convert.ToBase64String(ms.ToArray());
         ms.Close();
         th.Dispose();
 
-        return sThreadImageBase64;
+        return sImageBase64;
     }
 
 
