@@ -96,11 +96,11 @@ public class PdfService
         // WMF or EMF, so PNG is written then, as Image.Save does.
         var format = f ?? image.RawFormat;
         
-        using (var image1 = Metafile2Bitmap(image))
+        using (var bitmap = Metafile2Bitmap(image))
         {
-            var format1 = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid)
+            var encoder = ImageCodecInfo.GetImageEncoders().FirstOrDefault(c => c.FormatID == format.Guid)
                 ?? ImageCodecInfo.GetImageEncoders().First(c => c.FormatID == ImageFormat.Png.Guid);
-            image1.Save(path, format1, null);
+            bitmap.Save(path, encoder, null);
         }
     }
 
