@@ -142,20 +142,20 @@ public class DTime
             string ampm = string.Empty;
             // The match is case-insensitive, but ampm receives the array entry, so "pm" still
             // compares equal to "PM".
-            int idx1 = Str.IndexOfAny(s, new string[]{"PM","AM"},idx, ref ampm);
-            if (idx1 > idx)
+            int ampmIdx = Str.IndexOfAny(s, new string[]{"PM","AM"},idx, ref ampm);
+            if (ampmIdx > idx)
             {
                 if (h != 12 && ampm == "PM") h += 12;
                 if (h == 12 && ampm == "AM") h = 0;
                 h %= 24;
                 // Minutes are the text between the colon and the suffix, trimmed: "2:05 PM" gives
                 // 5.
-                int m = Convert.ToInt32(s.Substring(idx + 1, idx1 - idx - 1).Trim());
+                int m = Convert.ToInt32(s.Substring(idx + 1, ampmIdx - idx - 1).Trim());
                 return new TimeSpan(h, m, 0);
             }
             
         }
-        return new TimeSpan();
+        return TimeSpan.Zero;
     }
    
     public static bool IsBetween(DateTime dt, DateTime dt1, DateTime dt2)
@@ -526,14 +526,14 @@ public class DTime
     {
         int minutes = ts.Minutes;
         int hh = (int)ts.TotalHours;
-        int r = (minutes >= 0 && hh >= 0) ? 1 : -1;
+        int sign = (minutes >= 0 && hh >= 0) ? 1 : -1;
 
         string s = Math.Abs(hh).ToString() + ":";
         if (Math.Abs(minutes) < 10) s += "0";
         if (Math.Abs(hh) < 10) s = "0" + s;
         s += Math.Abs(minutes).ToString();
         // A positive value gets a space that Trim then removes.
-        s = (r<0?"-":" ") + s;
+        s = (sign<0?"-":" ") + s;
 
         return s.Trim();
     }
@@ -549,11 +549,11 @@ public class DTime
         string ss = s.Replace(" ", "0");
         if (ss.Length < 6) ss = new string('0', 6 - ss.Length) + ss;
 
-        int r = ss[0] == '-' ? -1 : 1;
+        int sign = ss[0] == '-' ? -1 : 1;
         int hh = Convert.ToInt32(ss.Substring(1, 2));
 
         int mi = Convert.ToInt32(ss.Substring(4, 2));
-        return new TimeSpan(r * hh, r * mi, 0);
+        return new TimeSpan(sign * hh, sign * mi, 0);
     }
     
 }
