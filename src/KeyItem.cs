@@ -130,9 +130,8 @@ public class KeyItem
     public static int IndexOf(uint id, List<KeyItem> list)
     {
         int nRet = 0;
-        foreach (var o in list)
+        foreach (var ki in list)
         {
-            KeyItem ki = o as KeyItem;
             if (ki != null && ki.id_ == id) return nRet;
             nRet++;
         }
@@ -169,9 +168,8 @@ public class KeyItem
     }
     public static KeyItem FindById(int id, List<KeyItem> list)
     {
-        foreach(var o in list)
+        foreach(var ki in list)
         {
-            KeyItem ki = o as KeyItem;
             if (ki != null && ki.id_ == id) return ki;            
         }
         return null;
